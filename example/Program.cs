@@ -31,10 +31,10 @@ static class Program
         }
 
         using (Bitmap picture = new Bitmap(args[0]))
+        using (Surface src = new Surface(picture.Width, picture.Height))
+        using (Surface dst = new Surface(picture.Width, picture.Height))
         {
             int width = picture.Width, height = picture.Height;
-            Surface src = new Surface(width, height);
-            Surface dst = new Surface(width, height);
             for (int y = 0; y < height; ++y)
             {
                 for (int x = 0; x < width; ++x)

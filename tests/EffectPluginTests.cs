@@ -22,25 +22,27 @@ public class EffectPluginTests
     // renders the colours, a pixel each in one row, as the host does: rois[startIndex] alone, or the whole row
     internal static unsafe ColorBgra[] Render(EffectConfigToken token, int startIndex = 0, params Rectangle[] rois)
     {
-        Surface src = new Surface(Colours.Length, 1), dst = new Surface(Colours.Length, 1);
-        for (int x = 0; x < Colours.Length; ++x)
+        using (Surface src = new Surface(Colours.Length, 1), dst = new Surface(Colours.Length, 1))
         {
-            *src.GetPointAddressUnchecked(x, 0) = Colours[x];
+            for (int x = 0; x < Colours.Length; ++x)
+            {
+                *src.GetPointAddressUnchecked(x, 0) = Colours[x];
+            }
+            if (rois.Length == 0)
+            {
+                rois = new[] { new Rectangle(0, 0, Colours.Length, 1) };
+            }
+            EffectPlugin effect = new EffectPlugin();
+            RenderArgs dstArgs = new RenderArgs(dst), srcArgs = new RenderArgs(src);
+            effect.SetRenderInfo(token, dstArgs, srcArgs);
+            effect.Render(token, dstArgs, srcArgs, rois, startIndex, 1);
+            ColorBgra[] output = new ColorBgra[Colours.Length];
+            for (int x = 0; x < Colours.Length; ++x)
+            {
+                output[x] = *dst.GetPointAddressUnchecked(x, 0);
+            }
+            return output;
         }
-        if (rois.Length == 0)
-        {
-            rois = new[] { new Rectangle(0, 0, Colours.Length, 1) };
-        }
-        EffectPlugin effect = new EffectPlugin();
-        RenderArgs dstArgs = new RenderArgs(dst), srcArgs = new RenderArgs(src);
-        effect.SetRenderInfo(token, dstArgs, srcArgs);
-        effect.Render(token, dstArgs, srcArgs, rois, startIndex, 1);
-        ColorBgra[] output = new ColorBgra[Colours.Length];
-        for (int x = 0; x < Colours.Length; ++x)
-        {
-            output[x] = *dst.GetPointAddressUnchecked(x, 0);
-        }
-        return output;
     }
 
     static void AssertNear(ColorBgra expected, ColorBgra actual)

@@ -1,5 +1,6 @@
 // Stand-in for Paint.NET (the host program that loads the plugin, not rebuilt here):
 // its pixel types, with real pixels and a real copy.
+using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 
@@ -25,26 +26,24 @@ namespace PaintDotNet
         }
     }
 
-    // a picture: Width x Height pixels, row after row, in memory that does not move
-    public sealed class Surface
+    // a picture: width x height pixels, row after row, in memory that does not move until
+    // its owner disposes of it
+    public sealed class Surface : IDisposable
     {
         readonly GCHandle pixels;
 
         public Surface(int width, int height)
         {
             Width = width;
-            Height = height;
             pixels = GCHandle.Alloc(new ColorBgra[width * height], GCHandleType.Pinned);
         }
 
-        ~Surface()
+        public void Dispose()
         {
             pixels.Free();
         }
 
         public int Width { get; }
-
-        public int Height { get; }
 
         public unsafe ColorBgra* GetPointAddressUnchecked(int x, int y)
         {
