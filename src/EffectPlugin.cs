@@ -68,7 +68,7 @@ namespace ColorMixer
 		int SatMagenta = token.satMagenta;
 		int SatBase = token.satBase;
 		
-		bool EffectOff = token.checkBox1;
+		bool EffectOn = token.checkBox1;
 		
 		
 		int HueRed = token.hueRed;
@@ -104,7 +104,7 @@ namespace ColorMixer
 		Surface dst = dstArgs.Surface;
         	Surface src = srcArgs.Surface;
 		
-		if(EffectOff == false)
+		if(EffectOn == false)
 		{
 			Nop.Apply(dst,src,rois,startIndex,length);return;
 		}
@@ -130,45 +130,45 @@ namespace ColorMixer
                    		 	a = (byte)pixel.A;
 					
 					RGBtoHSV.GetHSV(r, g, b, out h, out s, out v);
-					float HahaLightness = 0.114f*b + 0.587f*g + 0.299f*r;
+					float lightness = 0.114f*b + 0.587f*g + 0.299f*r;
 						 
-						 float Shad = 85f;
-						 float sstart = 115f;
+						 float ShadowsEnd = 85f;
+						 float ShadowsFadeEnd = 115f;
 						 
-						 float Mid = 170f;
+						 float MidtonesEnd = 170f;
 						 
-						 float Highiness = 1f;
+						 float toneWeight = 1f;
 						 
 						 
 						 if(Shadows == true && Midtones == false && Highlights == false)
 						 {
-							 if(HahaLightness > 85f){
-							 	Highiness = 1f - (HahaLightness - Shad) / 30f;}
-							 if(HahaLightness > sstart){
-							 	Highiness = 0f;}
+							 if(lightness > 85f){
+							 	toneWeight = 1f - (lightness - ShadowsEnd) / 30f;}
+							 if(lightness > ShadowsFadeEnd){
+							 	toneWeight = 0f;}
 						 }
 						 if(Shadows == true)
 						 {
 							 if(Midtones == true && Highlights == false)
 							 {
-							 	if(HahaLightness > 170f){
-							 		Highiness = 1f - (HahaLightness - Mid) / 30f;}
-							 if(HahaLightness > 200f){
-							 	Highiness = 0f;}
+							 	if(lightness > 170f){
+							 		toneWeight = 1f - (lightness - MidtonesEnd) / 30f;}
+							 if(lightness > 200f){
+							 	toneWeight = 0f;}
 							 }
 						 }
 						 if(Shadows == false)
 						 {
 							 if(Midtones == true && Highlights == false)
 							 {
-							 if(HahaLightness < 85f){
-							 	Highiness = (HahaLightness - 55f) / 30f;}
-							 if(HahaLightness < 55f){
-							 	Highiness = 0f;}
-							 if(HahaLightness > 170f){
-							 	Highiness = 1f - (HahaLightness - 170f) / 30f;}
-							 if(HahaLightness > 200f){
-							 	Highiness = 0f;}
+							 if(lightness < 85f){
+							 	toneWeight = (lightness - 55f) / 30f;}
+							 if(lightness < 55f){
+							 	toneWeight = 0f;}
+							 if(lightness > 170f){
+							 	toneWeight = 1f - (lightness - 170f) / 30f;}
+							 if(lightness > 200f){
+							 	toneWeight = 0f;}
 							 }
 						 }
 						 if(Shadows == false)
@@ -177,10 +177,10 @@ namespace ColorMixer
 						 {
 							 if(Highlights == true)
 							 {
-							 if(HahaLightness < 85f){
-							 	Highiness = (HahaLightness - 55f) / 30f;}
-							 if(HahaLightness < 55f){
-							 	Highiness = 0f;}
+							 if(lightness < 85f){
+							 	toneWeight = (lightness - 55f) / 30f;}
+							 if(lightness < 55f){
+							 	toneWeight = 0f;}
 							 }
 						 }
 						 
@@ -191,10 +191,10 @@ namespace ColorMixer
 						 {
 							 if(Highlights == true)
 							 {
-							 if(HahaLightness < 170f){
-							 	Highiness = (HahaLightness - 140f) / 30f;}
-							 if(HahaLightness < 140f){
-							 	Highiness = 0f;}
+							 if(lightness < 170f){
+							 	toneWeight = (lightness - 140f) / 30f;}
+							 if(lightness < 140f){
+							 	toneWeight = 0f;}
 							 }
 						 }
 						 
@@ -203,16 +203,16 @@ namespace ColorMixer
 						 {
 						 if(Highlights == true)
 						 {
-							 Highiness = 0f;
-							 if(HahaLightness < 115f){
-							 	Highiness = 1f - (HahaLightness - 85f) / 30f;}
-							 if(HahaLightness < 85f){
-							 	Highiness = 1f;}
+							 toneWeight = 0f;
+							 if(lightness < 115f){
+							 	toneWeight = 1f - (lightness - 85f) / 30f;}
+							 if(lightness < 85f){
+							 	toneWeight = 1f;}
 							 
-							 if(HahaLightness > 140f){
-							 	Highiness = (HahaLightness - 140f) / 30f;}
-							 if(HahaLightness > 170f){
-							 	Highiness = 1f;}
+							 if(lightness > 140f){
+							 	toneWeight = (lightness - 140f) / 30f;}
+							 if(lightness > 170f){
+							 	toneWeight = 1f;}
 							 
 						 }
 						 
@@ -223,75 +223,75 @@ namespace ColorMixer
 						 {
 						 if(Highlights == false)
 						 {
-						 Highiness = 0f;
+						 toneWeight = 0f;
 						 }
 						 }
 						 }
 						 
 					//Satty
-					float Saturationness = 1f;
+					float saturationWeight = 1f;
 					if(s < 8f){
-					Saturationness = s / 8f;}
+					saturationWeight = s / 8f;}
 
 					//Colors
-				    int Crimson = 360 + HueRed ;
+				    int HueRedAt360 = 360 + HueRed ;
 					
-				    float red = 0;
+				    float newHue = 0;
 				    if (h == 0)
 				    {
-				            red = HueRed;
+				            newHue = HueRed;
 				    }
 				    if ((h > 0) && (h < 60))
 				    {
-				            red = (float)(HueRed + (h - 0) * ((float)(HueYellow - HueRed) / (60 - 0)));
+				            newHue = (float)(HueRed + (h - 0) * ((float)(HueYellow - HueRed) / (60 - 0)));
 				    }
 				    if (h  == 60)
 				    {
-				            red = HueYellow;
+				            newHue = HueYellow;
 				    }
 				    if ((h > 60) && (h < 120))
 				    {
-				            red = (float)(HueYellow + (h - 60) * ((float)(HueGreen - HueYellow) / (120 - 60)));
+				            newHue = (float)(HueYellow + (h - 60) * ((float)(HueGreen - HueYellow) / (120 - 60)));
 				    }
 				    if (h  == 120)
 				    {
-				            red = HueGreen;
+				            newHue = HueGreen;
 				    }
 				    if ((h > 120) && (h < 180))
 				    {
-				            red = (float)(HueGreen + (h - 120) * ((float)(HueCyan - HueGreen) / (180 - 120)));
+				            newHue = (float)(HueGreen + (h - 120) * ((float)(HueCyan - HueGreen) / (180 - 120)));
 				    }
 				    if (h  == 180)
 				    {
-				            red = HueCyan;
+				            newHue = HueCyan;
 				    }
 				    if ((h > 180) && (h < 240))
 				    {
-				            red = (float)(HueCyan + (h - 180) * ((float)(HueBlue - HueCyan) / (240 - 180)));
+				            newHue = (float)(HueCyan + (h - 180) * ((float)(HueBlue - HueCyan) / (240 - 180)));
 				    }
 				    if (h  == 240)
 				    {
-				            red = HueBlue;
+				            newHue = HueBlue;
 				    }
 				    if ((h > 240) && (h < 300))
 				    {
-				            red = (float)(HueBlue + (h - 240) * ((float)(HueMagenta - HueBlue) / (300 - 240)));
+				            newHue = (float)(HueBlue + (h - 240) * ((float)(HueMagenta - HueBlue) / (300 - 240)));
 				    }
 				    if (h == 300)
 				    {
-				            red = HueMagenta;
+				            newHue = HueMagenta;
 				    }
 				    if (h > 300)
 				    {
-				            red = (float)(HueMagenta + (h - 300) * ((float)(Crimson - HueMagenta) / (360 - 300)));
+				            newHue = (float)(HueMagenta + (h - 300) * ((float)(HueRedAt360 - HueMagenta) / (360 - 300)));
 				    }
 					
-					red = red + HueBase;
+					newHue = newHue + HueBase;
 					
 					
-					red = h + (red - h) * Highiness;
+					newHue = h + (newHue - h) * toneWeight;
 					
-				    float huediff = red - h;
+				    float huediff = newHue - h;
 					
                 		 ColorBgra ColWi = (ColorBgra)pixel;
                    		 float NewRed = (float)ColWi.R;
@@ -300,7 +300,7 @@ namespace ColorMixer
 				    
 				    if (huediff != 0)
 				    {
-				            float temphue = red;
+				            float temphue = newHue;
 				            while (temphue < 0)
 				            {
 				                    temphue += 360;
@@ -323,167 +323,167 @@ namespace ColorMixer
 				    }
 					
 					
-					float redSatAdj = 100;
-					float redLumAdj = 0;
-					float redConAdj = 0;
+					float satAdj = 100;
+					float lumAdj = 0;
+					float conAdj = 0;
                 			if (h > 344)
                 			{
-							redSatAdj = SatRed;
-							redLumAdj = LightRed;
-							redConAdj = ContRed;
+							satAdj = SatRed;
+							lumAdj = LightRed;
+							conAdj = ContRed;
                 			}
                 			if (h < 16 && s != 0)
                 			{
-							redSatAdj = SatRed;
-							redLumAdj = LightRed;
-							redConAdj = ContRed;
+							satAdj = SatRed;
+							lumAdj = LightRed;
+							conAdj = ContRed;
 					}
 					if (h > 44)
 					{
 						if (h < 76)
 						{
-							redSatAdj = SatYellow;
-							redLumAdj = LightYellow;
-							redConAdj = ContYellow;
+							satAdj = SatYellow;
+							lumAdj = LightYellow;
+							conAdj = ContYellow;
 						}}
 					if (h > 104)
 					{
 						if (h < 136)
 						{
-							redSatAdj = SatGreen;
-							redLumAdj = LightGreen;
-							redConAdj = ContGreen;
+							satAdj = SatGreen;
+							lumAdj = LightGreen;
+							conAdj = ContGreen;
 						}}
 					if (h > 164)
 					{
 						if (h < 196)
 						{
-							redSatAdj = SatCyan;
-							redLumAdj = LightCyan;
-							redConAdj = ContCyan;
+							satAdj = SatCyan;
+							lumAdj = LightCyan;
+							conAdj = ContCyan;
 						}}
 					if (h > 224)
 					{
 						if (h < 256)
 						{
-							redSatAdj = SatBlue;
-							redLumAdj = LightBlue;
-							redConAdj = ContBlue;
+							satAdj = SatBlue;
+							lumAdj = LightBlue;
+							conAdj = ContBlue;
 						}}
 					if (h > 284)
 					{
 						if (h < 316)
 						{
-							redSatAdj = SatMagenta;
-							redLumAdj = LightMagenta;
-							redConAdj = ContMagenta;
+							satAdj = SatMagenta;
+							lumAdj = LightMagenta;
+							conAdj = ContMagenta;
 						}}
 					if (h > 15)
 					{
 						if (h < 45)
 						{
-							redSatAdj = (float)SatRed + ((float)SatYellow - (float)SatRed) * (((float)h - 15f) / 30f);
-							redLumAdj = (float)LightRed + ((float)LightYellow - (float)LightRed) * (((float)h - 15f) / 30f);
-							redConAdj = (float)ContRed + ((float)ContYellow - (float)ContRed) * (((float)h - 15f) / 30f);
+							satAdj = (float)SatRed + ((float)SatYellow - (float)SatRed) * (((float)h - 15f) / 30f);
+							lumAdj = (float)LightRed + ((float)LightYellow - (float)LightRed) * (((float)h - 15f) / 30f);
+							conAdj = (float)ContRed + ((float)ContYellow - (float)ContRed) * (((float)h - 15f) / 30f);
 						}}
 					if (h > 75)
 					{
 						if (h < 105)
 						{
-							redSatAdj = (float)SatYellow + ((float)SatGreen - (float)SatYellow) * (((float)h - 75f) / 30f);
-							redLumAdj = (float)LightYellow + ((float)LightGreen - (float)LightYellow) * (((float)h - 75f) / 30f);
-							redConAdj = (float)ContYellow + ((float)ContGreen - (float)ContYellow) * (((float)h - 75f) / 30f);
+							satAdj = (float)SatYellow + ((float)SatGreen - (float)SatYellow) * (((float)h - 75f) / 30f);
+							lumAdj = (float)LightYellow + ((float)LightGreen - (float)LightYellow) * (((float)h - 75f) / 30f);
+							conAdj = (float)ContYellow + ((float)ContGreen - (float)ContYellow) * (((float)h - 75f) / 30f);
 						}}
 					if (h > 135)
 					{
 						if (h < 165)
 						{
-							redSatAdj = (float)SatGreen + ((float)SatCyan - (float)SatGreen) * (((float)h - 135f) / 30f);
-							redLumAdj = (float)LightGreen + ((float)LightCyan - (float)LightGreen) * (((float)h - 135f) / 30f);
-							redConAdj = (float)ContGreen + ((float)ContCyan - (float)ContGreen) * (((float)h - 135f) / 30f);
+							satAdj = (float)SatGreen + ((float)SatCyan - (float)SatGreen) * (((float)h - 135f) / 30f);
+							lumAdj = (float)LightGreen + ((float)LightCyan - (float)LightGreen) * (((float)h - 135f) / 30f);
+							conAdj = (float)ContGreen + ((float)ContCyan - (float)ContGreen) * (((float)h - 135f) / 30f);
 						}}
 					if (h > 195)
 					{
 						if (h < 225)
 						{
-							redSatAdj = (float)SatCyan + ((float)SatBlue - (float)SatCyan) * (((float)h - 195f) / 30f);
-							redLumAdj = (float)LightCyan + ((float)LightBlue - (float)LightCyan) * (((float)h - 195f) / 30f);
-							redConAdj = (float)ContCyan + ((float)ContBlue - (float)ContCyan) * (((float)h - 195f) / 30f);
+							satAdj = (float)SatCyan + ((float)SatBlue - (float)SatCyan) * (((float)h - 195f) / 30f);
+							lumAdj = (float)LightCyan + ((float)LightBlue - (float)LightCyan) * (((float)h - 195f) / 30f);
+							conAdj = (float)ContCyan + ((float)ContBlue - (float)ContCyan) * (((float)h - 195f) / 30f);
 						}}
 					if (h > 255)
 					{
 						if (h < 285)
 						{
-							redSatAdj = (float)SatBlue + ((float)SatMagenta - (float)SatBlue) * (((float)h - 255f) / 30f);
-							redLumAdj = (float)LightBlue + ((float)LightMagenta - (float)LightBlue) * (((float)h - 255f) / 30f);
-							redConAdj = (float)ContBlue + ((float)ContMagenta - (float)ContBlue) * (((float)h - 255f) / 30f);
+							satAdj = (float)SatBlue + ((float)SatMagenta - (float)SatBlue) * (((float)h - 255f) / 30f);
+							lumAdj = (float)LightBlue + ((float)LightMagenta - (float)LightBlue) * (((float)h - 255f) / 30f);
+							conAdj = (float)ContBlue + ((float)ContMagenta - (float)ContBlue) * (((float)h - 255f) / 30f);
 						}}
 					if (h > 315)
 					{
 						if (h < 345)
 						{
-							redSatAdj = (float)SatMagenta + ((float)SatRed - (float)SatMagenta) * (((float)h - 315f) / 30f);
-							redLumAdj = (float)LightMagenta + ((float)LightRed - (float)LightMagenta) * (((float)h - 315f) / 30f);
-							redConAdj = (float)ContMagenta + ((float)ContRed - (float)ContMagenta) * (((float)h - 315f) / 30f);
+							satAdj = (float)SatMagenta + ((float)SatRed - (float)SatMagenta) * (((float)h - 315f) / 30f);
+							lumAdj = (float)LightMagenta + ((float)LightRed - (float)LightMagenta) * (((float)h - 315f) / 30f);
+							conAdj = (float)ContMagenta + ((float)ContRed - (float)ContMagenta) * (((float)h - 315f) / 30f);
 						}}
 
-					redLumAdj = redLumAdj * Saturationness ;
+					lumAdj = lumAdj * saturationWeight ;
 					
-					redConAdj = redConAdj * Saturationness;
+					conAdj = conAdj * saturationWeight;
 					
 					if (s == 0)
 					{
-					redLumAdj = 0;
-					redConAdj = 0;
+					lumAdj = 0;
+					conAdj = 0;
 					}
 					
-					redSatAdj += SatBase - 100;
-					redSatAdj = 100 + (redSatAdj - 100) * Highiness;
-					redLumAdj += LightBase + 100;
-					redLumAdj = redLumAdj / 100;
-					redConAdj += ContBase;
-					redConAdj = redConAdj/ 100;
-					redLumAdj = 1 + (redLumAdj -1 ) * Highiness;
-					redConAdj = (redConAdj - 0) * Highiness + 0;
+					satAdj += SatBase - 100;
+					satAdj = 100 + (satAdj - 100) * toneWeight;
+					lumAdj += LightBase + 100;
+					lumAdj = lumAdj / 100;
+					conAdj += ContBase;
+					conAdj = conAdj/ 100;
+					lumAdj = 1 + (lumAdj -1 ) * toneWeight;
+					conAdj = (conAdj - 0) * toneWeight + 0;
 					
 					
-					float rrSaturationness = redSatAdj;
-			        	float rrLumAdj = redLumAdj;
-			        	float rrConAdj = redConAdj;
-					if (redSatAdj > 100)
+					float satPercent = satAdj;
+			        	float rrLumAdj = lumAdj;
+			        	float rrConAdj = conAdj;
+					if (satAdj > 100)
 					{
-						redSatAdj = (redSatAdj - 100) * 3 + 100;
+						satAdj = (satAdj - 100) * 3 + 100;
 					}
 					
-					redSatAdj = redSatAdj/ 100;
+					satAdj = satAdj/ 100;
 					
-					float NorX = NewRed;
-                			float NorY = NewGreen;
-                			float NorZ = NewBlue;
+					float outRed = NewRed;
+                			float outGreen = NewGreen;
+                			float outBlue = NewBlue;
 					float intensity = 0.114f*NewBlue + 0.587f*NewGreen + 0.299f*NewRed;
 					
-					if (rrSaturationness != 100 || rrLumAdj != 1 || rrConAdj != 0)
+					if (satPercent != 100 || rrLumAdj != 1 || rrConAdj != 0)
 					{
-					        NorX = intensity + (NewRed - intensity) * redSatAdj;
-                					NorX = (float)(NorX* rrLumAdj);
-					        NorY = intensity + (NewGreen - intensity) * redSatAdj;
-                					NorY = (float)(NorY* rrLumAdj);
-					        NorZ = intensity + (NewBlue - intensity) * redSatAdj;
-                					NorZ = (float)(NorZ* rrLumAdj);
-						NorX += (float)(0.01f); 
-			                NorY += (float)(0.01f);
-			                NorZ += (float)(0.01f);
-					        float avg = (NorZ + NorY + NorX) / 3;
+					        outRed = intensity + (NewRed - intensity) * satAdj;
+                					outRed = (float)(outRed* rrLumAdj);
+					        outGreen = intensity + (NewGreen - intensity) * satAdj;
+                					outGreen = (float)(outGreen* rrLumAdj);
+					        outBlue = intensity + (NewBlue - intensity) * satAdj;
+                					outBlue = (float)(outBlue* rrLumAdj);
+						outRed += (float)(0.01f); 
+			                outGreen += (float)(0.01f);
+			                outBlue += (float)(0.01f);
+					        float avg = (outBlue + outGreen + outRed) / 3;
 					        float gray = 255f * rrLumAdj / 2;
 					        float con = avg + (avg - gray) * rrConAdj;
 					        con = con / avg;
-					        NorX = NorX * con;
-					        NorY = NorY * con;
-					        NorZ = NorZ * con;
+					        outRed = outRed * con;
+					        outGreen = outGreen * con;
+					        outBlue = outBlue * con;
 					}
-                		 	 byte newRed = Utils.XClampToByte(NorX);
-                			 byte newGreen = Utils.XClampToByte(NorY);
-                			 byte newBlue = Utils.XClampToByte(NorZ);
+                		 	 byte newRed = Utils.XClampToByte(outRed);
+                			 byte newGreen = Utils.XClampToByte(outGreen);
+                			 byte newBlue = Utils.XClampToByte(outBlue);
 					
 				    	 pixel = ColorBgra.FromBgra(newBlue, newGreen, newRed, a);
 				    
