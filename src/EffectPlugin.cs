@@ -142,7 +142,7 @@ namespace ColorMixer
 						 
 						 if(Shadows == true && Midtones == false && Highlights == false)
 						 {
-							 if(lightness > 85f){
+							 if(lightness > ShadowsEnd){
 							 	toneWeight = 1f - (lightness - ShadowsEnd) / 30f;}
 							 if(lightness > ShadowsFadeEnd){
 							 	toneWeight = 0f;}
@@ -151,7 +151,7 @@ namespace ColorMixer
 						 {
 							 if(Midtones == true && Highlights == false)
 							 {
-							 	if(lightness > 170f){
+							 	if(lightness > MidtonesEnd){
 							 		toneWeight = 1f - (lightness - MidtonesEnd) / 30f;}
 							 if(lightness > 200f){
 							 	toneWeight = 0f;}
@@ -161,12 +161,12 @@ namespace ColorMixer
 						 {
 							 if(Midtones == true && Highlights == false)
 							 {
-							 if(lightness < 85f){
+							 if(lightness < ShadowsEnd){
 							 	toneWeight = (lightness - 55f) / 30f;}
 							 if(lightness < 55f){
 							 	toneWeight = 0f;}
-							 if(lightness > 170f){
-							 	toneWeight = 1f - (lightness - 170f) / 30f;}
+							 if(lightness > MidtonesEnd){
+							 	toneWeight = 1f - (lightness - MidtonesEnd) / 30f;}
 							 if(lightness > 200f){
 							 	toneWeight = 0f;}
 							 }
@@ -177,7 +177,7 @@ namespace ColorMixer
 						 {
 							 if(Highlights == true)
 							 {
-							 if(lightness < 85f){
+							 if(lightness < ShadowsEnd){
 							 	toneWeight = (lightness - 55f) / 30f;}
 							 if(lightness < 55f){
 							 	toneWeight = 0f;}
@@ -191,7 +191,7 @@ namespace ColorMixer
 						 {
 							 if(Highlights == true)
 							 {
-							 if(lightness < 170f){
+							 if(lightness < MidtonesEnd){
 							 	toneWeight = (lightness - 140f) / 30f;}
 							 if(lightness < 140f){
 							 	toneWeight = 0f;}
@@ -204,14 +204,14 @@ namespace ColorMixer
 						 if(Highlights == true)
 						 {
 							 toneWeight = 0f;
-							 if(lightness < 115f){
-							 	toneWeight = 1f - (lightness - 85f) / 30f;}
-							 if(lightness < 85f){
+							 if(lightness < ShadowsFadeEnd){
+							 	toneWeight = 1f - (lightness - ShadowsEnd) / 30f;}
+							 if(lightness < ShadowsEnd){
 							 	toneWeight = 1f;}
 							 
 							 if(lightness > 140f){
 							 	toneWeight = (lightness - 140f) / 30f;}
-							 if(lightness > 170f){
+							 if(lightness > MidtonesEnd){
 							 	toneWeight = 1f;}
 							 
 						 }
