@@ -1,7 +1,6 @@
 using System.Drawing;
 using PaintDotNet;
 using PaintDotNet.Effects;
-using ColorMixer;
 
 namespace ColorMixer
 {
@@ -51,9 +50,6 @@ namespace ColorMixer
         protected override void OnSetRenderInfo(EffectConfigToken parameters,
                                                 RenderArgs dstArgs, RenderArgs srcArgs)
         {
-		
-            EffectPluginConfigToken token = (EffectPluginConfigToken)parameters;
-
             base.OnSetRenderInfo(parameters, dstArgs, srcArgs);
         }
 
@@ -124,10 +120,10 @@ namespace ColorMixer
     				{
 				
 					pixel = *srcPixelPtr;
-					r = (float)pixel.R;
-					g = (float)pixel.G;
-                   		 	b = (float)pixel.B;
-                   		 	a = (byte)pixel.A;
+					r = pixel.R;
+					g = pixel.G;
+                   		 	b = pixel.B;
+                   		 	a = pixel.A;
 					
 					RGBtoHSV.GetHSV(r, g, b, out h, out s, out v);
 					float lightness = 0.114f*b + 0.587f*g + 0.299f*r;
@@ -243,7 +239,7 @@ namespace ColorMixer
 				    }
 				    if ((h > 0) && (h < 60))
 				    {
-				            newHue = (float)(HueRed + (h - 0) * ((float)(HueYellow - HueRed) / (60 - 0)));
+				            newHue = HueRed + (h - 0) * ((float)(HueYellow - HueRed) / (60 - 0));
 				    }
 				    if (h  == 60)
 				    {
@@ -251,7 +247,7 @@ namespace ColorMixer
 				    }
 				    if ((h > 60) && (h < 120))
 				    {
-				            newHue = (float)(HueYellow + (h - 60) * ((float)(HueGreen - HueYellow) / (120 - 60)));
+				            newHue = HueYellow + (h - 60) * ((float)(HueGreen - HueYellow) / (120 - 60));
 				    }
 				    if (h  == 120)
 				    {
@@ -259,7 +255,7 @@ namespace ColorMixer
 				    }
 				    if ((h > 120) && (h < 180))
 				    {
-				            newHue = (float)(HueGreen + (h - 120) * ((float)(HueCyan - HueGreen) / (180 - 120)));
+				            newHue = HueGreen + (h - 120) * ((float)(HueCyan - HueGreen) / (180 - 120));
 				    }
 				    if (h  == 180)
 				    {
@@ -267,7 +263,7 @@ namespace ColorMixer
 				    }
 				    if ((h > 180) && (h < 240))
 				    {
-				            newHue = (float)(HueCyan + (h - 180) * ((float)(HueBlue - HueCyan) / (240 - 180)));
+				            newHue = HueCyan + (h - 180) * ((float)(HueBlue - HueCyan) / (240 - 180));
 				    }
 				    if (h  == 240)
 				    {
@@ -275,7 +271,7 @@ namespace ColorMixer
 				    }
 				    if ((h > 240) && (h < 300))
 				    {
-				            newHue = (float)(HueBlue + (h - 240) * ((float)(HueMagenta - HueBlue) / (300 - 240)));
+				            newHue = HueBlue + (h - 240) * ((float)(HueMagenta - HueBlue) / (300 - 240));
 				    }
 				    if (h == 300)
 				    {
@@ -283,7 +279,7 @@ namespace ColorMixer
 				    }
 				    if (h > 300)
 				    {
-				            newHue = (float)(HueMagenta + (h - 300) * ((float)(HueRedAt360 - HueMagenta) / (360 - 300)));
+				            newHue = HueMagenta + (h - 300) * ((float)(HueRedAt360 - HueMagenta) / (360 - 300));
 				    }
 					
 					newHue = newHue + HueBase;
@@ -293,10 +289,9 @@ namespace ColorMixer
 					
 				    float huediff = newHue - h;
 					
-                		 ColorBgra ColWi = (ColorBgra)pixel;
-                   		 float NewRed = (float)ColWi.R;
-                   		 float NewGreen = (float)ColWi.G;
-                  		  float NewBlue = (float)ColWi.B;
+                   		 float NewRed = pixel.R;
+                   		 float NewGreen = pixel.G;
+                  		  float NewBlue = pixel.B;
 				    
 				    if (huediff != 0)
 				    {
@@ -310,15 +305,7 @@ namespace ColorMixer
 				                    temphue -= 360;
 				            }
 				            
-				            float[] manipCol = new float[3] {0,0,0};
-				            
-				            RGBtoHSV.GetRGB(temphue, s, v, out manipCol[0], out manipCol[1], out manipCol[2]);
-						float nR = manipCol[0];
-						float nG = manipCol[1];
-						float nB = manipCol[2];
-							NewRed = nR;
-							NewGreen = nG;
-							NewBlue = nB;
+				            RGBtoHSV.GetRGB(temphue, s, v, out NewRed, out NewGreen, out NewBlue);
 				            h = temphue;
 				    }
 					
@@ -382,49 +369,49 @@ namespace ColorMixer
 					{
 						if (h < 45)
 						{
-							satAdj = (float)SatRed + ((float)SatYellow - (float)SatRed) * (((float)h - 15f) / 30f);
-							lumAdj = (float)LightRed + ((float)LightYellow - (float)LightRed) * (((float)h - 15f) / 30f);
-							conAdj = (float)ContRed + ((float)ContYellow - (float)ContRed) * (((float)h - 15f) / 30f);
+							satAdj = SatRed + (SatYellow - SatRed) * ((h - 15f) / 30f);
+							lumAdj = LightRed + (LightYellow - LightRed) * ((h - 15f) / 30f);
+							conAdj = ContRed + (ContYellow - ContRed) * ((h - 15f) / 30f);
 						}}
 					if (h > 75)
 					{
 						if (h < 105)
 						{
-							satAdj = (float)SatYellow + ((float)SatGreen - (float)SatYellow) * (((float)h - 75f) / 30f);
-							lumAdj = (float)LightYellow + ((float)LightGreen - (float)LightYellow) * (((float)h - 75f) / 30f);
-							conAdj = (float)ContYellow + ((float)ContGreen - (float)ContYellow) * (((float)h - 75f) / 30f);
+							satAdj = SatYellow + (SatGreen - SatYellow) * ((h - 75f) / 30f);
+							lumAdj = LightYellow + (LightGreen - LightYellow) * ((h - 75f) / 30f);
+							conAdj = ContYellow + (ContGreen - ContYellow) * ((h - 75f) / 30f);
 						}}
 					if (h > 135)
 					{
 						if (h < 165)
 						{
-							satAdj = (float)SatGreen + ((float)SatCyan - (float)SatGreen) * (((float)h - 135f) / 30f);
-							lumAdj = (float)LightGreen + ((float)LightCyan - (float)LightGreen) * (((float)h - 135f) / 30f);
-							conAdj = (float)ContGreen + ((float)ContCyan - (float)ContGreen) * (((float)h - 135f) / 30f);
+							satAdj = SatGreen + (SatCyan - SatGreen) * ((h - 135f) / 30f);
+							lumAdj = LightGreen + (LightCyan - LightGreen) * ((h - 135f) / 30f);
+							conAdj = ContGreen + (ContCyan - ContGreen) * ((h - 135f) / 30f);
 						}}
 					if (h > 195)
 					{
 						if (h < 225)
 						{
-							satAdj = (float)SatCyan + ((float)SatBlue - (float)SatCyan) * (((float)h - 195f) / 30f);
-							lumAdj = (float)LightCyan + ((float)LightBlue - (float)LightCyan) * (((float)h - 195f) / 30f);
-							conAdj = (float)ContCyan + ((float)ContBlue - (float)ContCyan) * (((float)h - 195f) / 30f);
+							satAdj = SatCyan + (SatBlue - SatCyan) * ((h - 195f) / 30f);
+							lumAdj = LightCyan + (LightBlue - LightCyan) * ((h - 195f) / 30f);
+							conAdj = ContCyan + (ContBlue - ContCyan) * ((h - 195f) / 30f);
 						}}
 					if (h > 255)
 					{
 						if (h < 285)
 						{
-							satAdj = (float)SatBlue + ((float)SatMagenta - (float)SatBlue) * (((float)h - 255f) / 30f);
-							lumAdj = (float)LightBlue + ((float)LightMagenta - (float)LightBlue) * (((float)h - 255f) / 30f);
-							conAdj = (float)ContBlue + ((float)ContMagenta - (float)ContBlue) * (((float)h - 255f) / 30f);
+							satAdj = SatBlue + (SatMagenta - SatBlue) * ((h - 255f) / 30f);
+							lumAdj = LightBlue + (LightMagenta - LightBlue) * ((h - 255f) / 30f);
+							conAdj = ContBlue + (ContMagenta - ContBlue) * ((h - 255f) / 30f);
 						}}
 					if (h > 315)
 					{
 						if (h < 345)
 						{
-							satAdj = (float)SatMagenta + ((float)SatRed - (float)SatMagenta) * (((float)h - 315f) / 30f);
-							lumAdj = (float)LightMagenta + ((float)LightRed - (float)LightMagenta) * (((float)h - 315f) / 30f);
-							conAdj = (float)ContMagenta + ((float)ContRed - (float)ContMagenta) * (((float)h - 315f) / 30f);
+							satAdj = SatMagenta + (SatRed - SatMagenta) * ((h - 315f) / 30f);
+							lumAdj = LightMagenta + (LightRed - LightMagenta) * ((h - 315f) / 30f);
+							conAdj = ContMagenta + (ContRed - ContMagenta) * ((h - 315f) / 30f);
 						}}
 
 					lumAdj = lumAdj * saturationWeight ;
@@ -444,12 +431,10 @@ namespace ColorMixer
 					conAdj += ContBase;
 					conAdj = conAdj/ 100;
 					lumAdj = 1 + (lumAdj -1 ) * toneWeight;
-					conAdj = (conAdj - 0) * toneWeight + 0;
+					conAdj = conAdj * toneWeight;
 					
 					
 					float satPercent = satAdj;
-			        	float rrLumAdj = lumAdj;
-			        	float rrConAdj = conAdj;
 					if (satAdj > 100)
 					{
 						satAdj = (satAdj - 100) * 3 + 100;
@@ -462,20 +447,20 @@ namespace ColorMixer
                 			float outBlue = NewBlue;
 					float intensity = 0.114f*NewBlue + 0.587f*NewGreen + 0.299f*NewRed;
 					
-					if (satPercent != 100 || rrLumAdj != 1 || rrConAdj != 0)
+					if (satPercent != 100 || lumAdj != 1 || conAdj != 0)
 					{
 					        outRed = intensity + (NewRed - intensity) * satAdj;
-                					outRed = (float)(outRed* rrLumAdj);
+                					outRed = outRed * lumAdj;
 					        outGreen = intensity + (NewGreen - intensity) * satAdj;
-                					outGreen = (float)(outGreen* rrLumAdj);
+                					outGreen = outGreen * lumAdj;
 					        outBlue = intensity + (NewBlue - intensity) * satAdj;
-                					outBlue = (float)(outBlue* rrLumAdj);
-						outRed += (float)(0.01f); 
-			                outGreen += (float)(0.01f);
-			                outBlue += (float)(0.01f);
+                					outBlue = outBlue * lumAdj;
+						outRed += 0.01f; 
+			                outGreen += 0.01f;
+			                outBlue += 0.01f;
 					        float avg = (outBlue + outGreen + outRed) / 3;
-					        float gray = 255f * rrLumAdj / 2;
-					        float con = avg + (avg - gray) * rrConAdj;
+					        float gray = 255f * lumAdj / 2;
+					        float con = avg + (avg - gray) * conAdj;
 					        con = con / avg;
 					        outRed = outRed * con;
 					        outGreen = outGreen * con;
