@@ -466,9 +466,9 @@ namespace ColorMixer
 					        outGreen = outGreen * con;
 					        outBlue = outBlue * con;
 					}
-                		 	 byte newRed = Utils.XClampToByte(outRed);
-                			 byte newGreen = Utils.XClampToByte(outGreen);
-                			 byte newBlue = Utils.XClampToByte(outBlue);
+                		 	 byte newRed = Utils.ClampToByte(outRed);
+                			 byte newGreen = Utils.ClampToByte(outGreen);
+                			 byte newBlue = Utils.ClampToByte(outBlue);
 					
 				    	 pixel = ColorBgra.FromBgra(newBlue, newGreen, newRed, a);
 				    

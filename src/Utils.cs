@@ -7,7 +7,7 @@ namespace ColorMixer
 {
     internal class Utils
     {
-        public static double XClamp(double x, double min, double max)
+        public static double Clamp(double x, double min, double max)
         {
             if (x < min)
             {
@@ -22,7 +22,7 @@ namespace ColorMixer
             return x;
         }
 
-        public static float XClamp(float x, float min, float max)
+        public static float Clamp(float x, float min, float max)
         {
             if (x < min)
             {
@@ -37,7 +37,7 @@ namespace ColorMixer
             return x;
         }
 
-        public static int XClamp(int x, int min, int max)
+        public static int Clamp(int x, int min, int max)
         {
             if (x < min)
             {
@@ -52,7 +52,7 @@ namespace ColorMixer
             return x;
         }
 
-        public static byte XClampToByte(double x)
+        public static byte ClampToByte(double x)
         {
             if (x > 255)
             {
@@ -67,7 +67,7 @@ namespace ColorMixer
             return (byte)Math.Round(x);
         }
 
-        public static byte XClampToByte(float x)
+        public static byte ClampToByte(float x)
         {
             if (x > 255)
             {
@@ -82,7 +82,7 @@ namespace ColorMixer
             return (byte)Math.Round(x);
         }
 
-        public static byte XClampToByte(int x)
+        public static byte ClampToByte(int x)
         {
             if (x > 255)
             {
@@ -97,27 +97,27 @@ namespace ColorMixer
             return (byte)x;
         }
 
-        public static float XLerp(float from, float to, float frac)
+        public static float Lerp(float from, float to, float frac)
         {
             return from + (frac * (to - from));
         }
 
-        public static double XLerp(double from, double to, double frac)
+        public static double Lerp(double from, double to, double frac)
         {
             return from + (frac * (to - from));
         }
 
-        public static PointF XLerp(PointF from, PointF to, float frac)
+        public static PointF Lerp(PointF from, PointF to, float frac)
         {
-            return new PointF(XLerp(from.X, to.X, frac), XLerp(from.Y, to.Y, frac));
+            return new PointF(Lerp(from.X, to.X, frac), Lerp(from.Y, to.Y, frac));
         }
 
-        public static int XColorDifference(ColorBgra a, ColorBgra b)
+        public static int ColorDifference(ColorBgra a, ColorBgra b)
         {
-            return (int)Math.Ceiling(Math.Sqrt(XColorDifferenceSquared(a, b)));
+            return (int)Math.Ceiling(Math.Sqrt(ColorDifferenceSquared(a, b)));
         }
 
-        public static int XColorDifferenceSquared(ColorBgra a, ColorBgra b)
+        public static int ColorDifferenceSquared(ColorBgra a, ColorBgra b)
         {
             int val = 0;
             int v;
