@@ -31,12 +31,12 @@ namespace ColorMixer
 
 
             //downscale color value
-            value = (float)max;
+            value = max;
 
-            //get match of color
-            float match = max - min;
+            //get delta of color
+            float delta = max - min;
 
-            if (max == 0 || match == 0)
+            if (max == 0 || delta == 0)
             {
                 //black or gray color tone        
                 saturation = 0f;
@@ -44,19 +44,19 @@ namespace ColorMixer
             }
             else
             {
-                saturation = match / max;
+                saturation = delta / max;
 
                 if (r == max)
                 {
-                    hue = (g - b) / match;
+                    hue = (g - b) / delta;
                 }
                 else if (g == max)
                 {
-                    hue = 2f + ((b - r) / match);
+                    hue = 2f + ((b - r) / delta);
                 }
                 else // b == max
                 {
-                    hue = 4f + ((r - g) / match);
+                    hue = 4f + ((r - g) / delta);
                 }
                     
             }
@@ -81,7 +81,7 @@ namespace ColorMixer
 
  public static void GetRGB(float h, float s, float v, out float r, out float g, out float b)
         {
-		h = (float)(h % 360);
+		h = h % 360;
 		
             //initial values
             float Rf = 0f;  
