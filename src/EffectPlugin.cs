@@ -64,7 +64,7 @@ namespace ColorMixer
 		int SatMagenta = token.satMagenta;
 		int SatBase = token.satBase;
 		
-		bool EffectOn = token.checkBox1;
+		bool EffectOn = token.EffectOn;
 		
 		
 		int HueRed = token.hueRed;

@@ -16,7 +16,7 @@ namespace ColorMixer
         public int contRed, contYellow, contGreen, contCyan, contBlue, contMagenta, contBase;
 
         // the effect is on
-        public bool checkBox1 = true;
+        public bool EffectOn = true;
 
         // the tones that the effect acts on
         public bool Shadows = true, Midtones = true, Highlights = true;

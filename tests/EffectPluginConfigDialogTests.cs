@@ -44,14 +44,14 @@ public class EffectPluginConfigDialogTests
     {
         using (EffectConfigDialog dialog = new EffectPlugin().CreateConfigDialog())
         {
-            EffectPluginConfigToken token = new EffectPluginConfigToken { hueRed = -40, satBase = 50, contMagenta = 10, Highlights = false, checkBox1 = false };
+            EffectPluginConfigToken token = new EffectPluginConfigToken { hueRed = -40, satBase = 50, contMagenta = 10, Highlights = false, EffectOn = false };
             dialog.EffectToken = token;
 
             Assert.Equal(-40, Find<NumericUpDown>(dialog, "hueRed").Value);
             Assert.Equal(50, Find<NumericUpDown>(dialog, "satBase").Value);
             Assert.Equal(10, Find<NumericUpDown>(dialog, "contMagenta").Value);
             Assert.False(Find<CheckBox>(dialog, "Highlights").Checked);
-            Assert.False(Find<CheckBox>(dialog, "checkBox1").Checked);
+            Assert.False(Find<CheckBox>(dialog, "EffectOn").Checked);
             // showing it wrote none of its half-shown values back
             Assert.Same(token, dialog.EffectToken);
             Assert.Equal(50, token.satBase);

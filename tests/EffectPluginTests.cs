@@ -107,7 +107,7 @@ public class EffectPluginTests
     [Fact]
     public void WithTheEffectOffTheSourceIsCopiedThrough()
     {
-        ColorBgra[] output = Render(new EffectPluginConfigToken { checkBox1 = false, hueRed = 120, satBase = 0, lightBase = 50 });
+        ColorBgra[] output = Render(new EffectPluginConfigToken { EffectOn = false, hueRed = 120, satBase = 0, lightBase = 50 });
         Assert.Equal(Colours, output);
     }
 
